@@ -1,0 +1,90 @@
+using UnityEngine;
+using DG.Tweening;
+
+public class RayCastController : MonoBehaviour
+{
+    public static bool disableInput = false;
+
+    GameObject currentObject;
+    GameObject temp;
+    public void Awake() { }
+
+
+
+
+    /// <summary>
+    /// disableInput is static, so once a level tap sets it, no RayCastController reads input until
+    /// some other code clears it.
+    /// </summary>
+    private void Update()
+    {
+        if (!disableInput)
+            RayCheck();
+    }
+
+    Vector2 rayCheckCacheVectorForFinger;
+    private void RayCheck()
+    {
+        //Touch Check real
+        if (Input.touchCount == 1)
+        {
+
+        }
+
+
+        // A level opens only when press and release land on the same collider tagged "Level", so a
+        // drag that ends elsewhere is ignored.
+        if (Input.GetMouseButtonDown(0))
+        {
+            rayCheckCacheVectorForFinger.x = Camera.main.ScreenToWorldPoint(Input.mousePosition).x;
+            rayCheckCacheVectorForFinger.y = Camera.main.ScreenToWorldPoint(Input.mousePosition).y;
+            Vector2 point = rayCheckCacheVectorForFinger;
+
+
+            // Zero direction and distance turns the raycast into a point test for the collider
+            // under the cursor.
+            RaycastHit2D hit = Physics2D.Raycast(point, Vector2.zero, 0f);
+            if (hit.collider != null && hit.collider.gameObject.tag.Equals("Level"))
+            {
+                temp = hit.collider.gameObject;
+
+            }
+
+
+
+
+        }
+        else if (Input.GetMouseButtonUp(0))
+        {
+            rayCheckCacheVectorForFinger.x = Camera.main.ScreenToWorldPoint(Input.mousePosition).x;
+            rayCheckCacheVectorForFinger.y = Camera.main.ScreenToWorldPoint(Input.mousePosition).y;
+            Vector2 point = rayCheckCacheVectorForFinger;
+
+
+            RaycastHit2D hit = Physics2D.Raycast(point, Vector2.zero, 0f);
+            if (hit.collider != null)
+            {
+                if (hit.collider.gameObject.Equals(temp))
+                {
+                    disableInput = true;
+                    // The level number is read from the grandparent's name, which must parse as an
+                    // int or int.Parse throws.
+                    string index = hit.collider.gameObject.transform.parent.parent.name;
+
+                    GetComponent<LevelMapController>().GoToLevel(int.Parse(index));
+
+                    GameObject button = hit.collider.gameObject.transform.parent.gameObject;
+                    button.transform.DOScale(0.85f, 0.3f).OnComplete(() =>
+                    {
+                        button.transform.DOScale(1f, 0.3f);
+                    });
+
+                }
+
+            }
+
+
+
+        }
+    }
+}

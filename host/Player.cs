@@ -1,0 +1,97 @@
+// The host's input side: what a player (or a test) does to the running game.
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace Host
+{
+    public static class Player
+    {
+        /// <summary>Fresh engine with the scenes and prefabs registered (nothing loaded yet).</summary>
+        public static void Start()
+        {
+            Engine.Reset();
+            Scenes.Register();
+        }
+
+        public static void LoadFirstScene()
+        {
+            Engine.LoadScene("Splash");
+        }
+
+        public static void Wait(float seconds) => Engine.Run(seconds);
+
+        /// <summary>Press and release at a world point, one frame each.</summary>
+        public static void Tap(float x, float y)
+        {
+            Camera camera = Camera.main;
+            Vector3 p = camera.transform.position;
+            float h = camera.orthographicSize, w = h * Screen.width / Screen.height;
+            Input.mousePosition = new Vector3((x - p.x + w) / (2 * w) * Screen.width, (y - p.y + h) / (2 * h) * Screen.height, 0);
+            Input.down = true;
+            Engine.Frame();
+            Input.up = true;
+            Engine.Frame();
+        }
+
+        /// <summary>Clicks a button as Unity's OnClick would: it becomes the selected object, then its handler runs.</summary>
+        public static bool Press(string name)
+        {
+            GameObject button = Engine.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy && Scenes.buttons.ContainsKey(o));
+            if (button == null) return false;
+            EventSystem.current.currentSelectedGameObject = button;
+            Scenes.buttons[button]();
+            Engine.Frame();
+            return true;
+        }
+
+        public static void Key(KeyCode key)
+        {
+            Input.keys.Add(key);
+            Engine.Frame();
+        }
+
+        /// <summary>Puts an object where physics would.</summary>
+        public static bool Move(string name, float x, float y)
+        {
+            GameObject go = GameObject.Find(name);
+            if (go == null) return false;
+            go.transform.position = new Vector3(x, y, go.transform.position.z);
+            Engine.Frame();
+            return true;
+        }
+
+        public static string Show()
+        {
+            string texts = string.Join(", ", Engine.objects.Where(o => o.activeInHierarchy)
+                .SelectMany(o => o.components.OfType<Text>()).Where(t => t.text != "").Select(t => t.name + "=" + t.text));
+            return "scene: " + Engine.sceneName + "\ntexts: " + texts + "\nprefs: " + PlayerPrefsText();
+        }
+
+        static string PlayerPrefsText()
+        {
+            var keys = new[] { "gemCount", "highestLevel", "totalStarEarned", "currentlySelectedBowl", "currentlySelectedCharacter", "Music", "Sound" };
+            return string.Join(", ", keys.Where(PlayerPrefs.HasKey).Select(k => k + "=" +
+                (PlayerPrefs.GetString(k, null) ?? PlayerPrefs.GetInt(k).ToString())));
+        }
+
+        public static bool Command(string line)
+        {
+            string[] p = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            float F(int i) => float.Parse(p[i], CultureInfo.InvariantCulture);
+            switch (p[0])
+            {
+                case "wait": Wait(F(1)); return true;
+                case "tap": Tap(F(1), F(2)); return true;
+                case "press": if (!Press(string.Join(" ", p.Skip(1)))) Console.WriteLine("no button " + string.Join(" ", p.Skip(1))); return true;
+                case "key": Key(Enum.Parse<KeyCode>(p[1])); return true;
+                case "move": if (!Move(string.Join(" ", p.Skip(1).Take(p.Length - 3)), F(p.Length - 2), F(p.Length - 1))) Console.WriteLine("no object"); return true;
+                case "show": Console.WriteLine(Show()); return true;
+                default: return false;
+            }
+        }
+    }
+}

@@ -30,6 +30,11 @@ public class AdvantagePackController : MonoBehaviour
         instance = this;
     }
 
+    void Start()
+    {
+        CheckAdvantagePack();
+    }
+
     public void CheckAdvantagePack()
     {
         // Does nothing unless the stored pack status is active.

@@ -15,7 +15,7 @@ public class Base : MonoBehaviour {
     {
         if (other.gameObject.GetComponent<BowlController>())
         {
-            baseTrigger.DOKill();
+            baseTrigger.GetComponent<SpriteRenderer>().DOKill();
             baseTrigger.GetComponent<SpriteRenderer>().DOFade(1f, 0);
             // LevelCompleted is called on every entry by a collider that has a BowlController.
             GameController.instance.LevelCompleted();

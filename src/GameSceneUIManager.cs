@@ -60,6 +60,9 @@ public class GameSceneUIManager : MonoBehaviour
         // value.
         numberOfUnitObjectsInBowl = BowlController.instance.GetNumberOfUnitObjectsInBowl();
 
+        UpdateLevelText(GameController.currentLevel);
+        SetMusicImage(MusicManager.instance.IsMusicActive());
+        SetSoundImage(SoundManager.instance.IsSoundActive());
         SetChickTypeOnGameOver();
     }
 
@@ -85,6 +88,8 @@ public class GameSceneUIManager : MonoBehaviour
 
     public void DisablePausePanel()
     {
+        // Time runs again first, so the closing tweens are not frozen.
+        Time.timeScale = 1f;
         pauseInputDisabler.DOKill();
         pauseMenuBack.transform.DOKill();
 

@@ -153,6 +153,7 @@ public class LevelMapController : MonoBehaviour
         }
         
         GameController.currentLevel=level;
+        latestPlayedLevel = level;
         LoadingController.instance.LoadSceneAnimation("Game Scene");
     }
 

@@ -111,6 +111,12 @@ public class MainSceneUIManager : MonoBehaviour
         playLogo.transform.DOScale(0.75f, 1).SetLoops(-1, LoopType.Yoyo);
         // A stored status of 0 shows the login button; any other value hides it.
         SetFacebookLoginButtonStatus(PlayerPrefsController.GetPlayerLogInStatus());
+        UpdateGemCountText(0, PlayerPrefsController.GetGemCount());
+        UpdateLevelText(PlayerPrefsController.GetHighestLevelUnlocked());
+        SetMusicImage(MusicManager.instance.IsMusicActive());
+        SetSoundImage(SoundManager.instance.IsSoundActive());
+        if (isIPhoneX)
+            topWrapper.transform.position = topWrapperIphoneXPosition.transform.position;
 	}
 
     /// <summary>

@@ -31,6 +31,8 @@ public class Propeller : MonoBehaviour
     {
         DOTween.Kill(wind1.transform, false);
         DOTween.Kill(wind2.transform, false);
+        wind1.DOKill();
+        wind2.DOKill();
         wind1.transform.localPosition = Vector2.zero;
         wind2.transform.localPosition = Vector2.right*1.8f;
         if (isActive)

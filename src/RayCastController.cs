@@ -7,14 +7,13 @@ public class RayCastController : MonoBehaviour
 
     GameObject currentObject;
     GameObject temp;
-    public void Awake() { }
+    public void Awake() { disableInput = false; }
 
 
 
 
     /// <summary>
-    /// disableInput is static, so once a level tap sets it, no RayCastController reads input until
-    /// some other code clears it.
+    /// disableInput is static; a level tap sets it and the next map's Awake clears it.
     /// </summary>
     private void Update()
     {

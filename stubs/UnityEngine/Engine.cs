@@ -38,6 +38,7 @@ namespace UnityEngine
             Input.Clear();
             Physics2D.Clear();
             PlayerPrefs.DeleteAll();
+            PlayerPrefs.file = null;
             DG.Tweening.DOTween.Clear();
         }
 

@@ -380,4 +380,21 @@ public class GameSceneTests
         Player.Wait(1);
         Assert.Equal(1, baseSprite.color.a);
     }
+
+    [Fact]
+    public void RateUsClosedInGameOpensGameOverOrTimeOverPanel()
+    {
+        Level(1);
+        RateUsController.instance.SetRateUsPanelActive(false);
+        Player.Wait(1.1f);
+        Assert.True(AtTarget(Ui.wrapperGameOver));
+        Assert.False(RateUsController.instance.openGameOverPanelOnClose);
+
+        Level(1);
+        Game.timeOver = true;
+        RateUsController.instance.SetRateUsPanelActive(false);
+        Player.Wait(1.1f);
+        Assert.True(AtTarget(Ui.wrapperTimeOver));
+        Assert.False(AtTarget(Ui.wrapperGameOver));
+    }
 }

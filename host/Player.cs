@@ -27,10 +27,8 @@ namespace Host
         /// <summary>Press and release at a world point, one frame each.</summary>
         public static void Tap(float x, float y)
         {
-            Camera camera = Camera.main;
-            Vector3 p = camera.transform.position;
-            float h = camera.orthographicSize, w = h * Screen.width / Screen.height;
-            Input.mousePosition = new Vector3((x - p.x + w) / (2 * w) * Screen.width, (y - p.y + h) / (2 * h) * Screen.height, 0);
+            Vector3 viewport = Camera.main.WorldToViewportPoint(new Vector3(x, y, 0));
+            Input.mousePosition = new Vector3(viewport.x * Screen.width, viewport.y * Screen.height, 0);
             Input.down = true;
             Engine.Frame();
             Input.up = true;

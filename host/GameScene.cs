@@ -116,8 +116,9 @@ namespace Host
             Button("Resume", back, ui.DisablePausePanel);
             Button("Menu", back, () => Go("Map Scene"));
             ui.retryButton = Button("Retry", back, () => Go("Game Scene")).GetComponent<Image>();
-            ui.musicOffImage = Picture("Music Off", back);
-            ui.soundOffImage = Picture("Sound Off", back);
+            (Transform music, Transform sound) = MusicAndSoundButtons(back, ui.SetMusicImage, ui.SetSoundImage);
+            ui.musicOffImage = Picture("Music Off", music);
+            ui.soundOffImage = Picture("Sound Off", sound);
 
             // Game-over and time-over panels wait off screen until they move to the target.
             ui.gameOverTargetPos = Ui("Game Over Target", canvas);
@@ -167,15 +168,20 @@ namespace Host
             Button("Continue", gift.giftButtons, gift.Continue);
             gift.unlockText = Label("Unlock Text", giftPanel.transform, "Unlocked!");
             gift.unlockText.color = clear;
-            gift.gifts = new List<string> { "chickType-owl", "bowlType-Bowl3", "gem-50" };
+            // One gift for each 25 levels below 300.
+            gift.gifts = new List<string> { "chickType-owl", "bowlType-Bowl3", "gem-50", "chickType-penguin", "bowlType-Bowl4", "gem-75",
+                "chickType-raven", "bowlType-Bowl5", "gem-100", "chickType-eagle", "bowlType-Bowl6", "gem-150" };
             gift.eggObject.sprite = (gift.sprites = Sprites("Egg", 6))[0];
             gift.giftObjects = Enum.GetNames(typeof(ChickTypes)).Concat(Enumerable.Range(2, 5).Select(b => "Bowl" + b))
                 .Select(name => Prefab("Gifts/" + name)).ToList();
             gift.gemGift = Prefab("Gifts/Gem");
 
             rateUs.openGameOverPanelOnClose = true;
+            // Rate us, as the menu's: five star buttons, each holding its lit image, and Rate.
             rateUs.rateUsPanel = SlidingPanel("Rate Us Panel", canvas, new Vector3(0, -3000, 0), Vector3.zero);
-            rateUs.images = Enumerable.Range(0, 5).Select(i => Picture("Rate Star " + i, rateUs.rateUsPanel.transform).gameObject).ToArray();
+            rateUs.images = Enumerable.Range(0, 5).Select(i => Picture("Star " + (i + 1) + " Lit",
+                Button("Star " + (i + 1), rateUs.rateUsPanel.transform, () => rateUs.ChangeRating(i)).transform).gameObject).ToArray();
+            Button("Rate", rateUs.rateUsPanel.transform, rateUs.Rate);
         }
     }
 }

@@ -67,6 +67,11 @@ namespace Host
             Button("Chickz", menu, () => ui.EnableChickzCatalog());
             Button("Rate Us", menu, () => rateUs.SetRateUsPanelActive(true));
 
+            // Clouds that drift across the menu and back.
+            Transform clouds = Obj("Clouds").transform;
+            Add<CloudController>(SpriteObject("Cloud", clouds, -2, 6).gameObject);
+            Add<CloudController>(SpriteObject("Cloud", clouds, 2.5f, 3.5f).gameObject);
+
             ui.settingsBackground = Picture("Settings Background", canvas);
             ui.settingsBackground.enabled = false;
             ui.dailyBonusBackground = Overlay("Daily Bonus Background");
@@ -75,18 +80,9 @@ namespace Host
             ui.wrapperSettingsPivot = Ui("Settings Pivot", canvas);
             ui.wrapperSettingsPivot.transform.localScale = Vector3.zero;
             Transform settings = ui.wrapperSettingsPivot.transform;
-            Transform music = Button("Music", settings, () =>
-            {
-                MusicManager.instance.ChangeMusicManagerStatus();
-                ui.SetMusicImage(MusicManager.instance.IsMusicActive());
-            }).transform;
+            (Transform music, Transform sound) = MusicAndSoundButtons(settings, ui.SetMusicImage, ui.SetSoundImage);
             ui.musicOnImage = Picture("Music On", music);
             ui.musicOffImage = Picture("Music Off", music);
-            Transform sound = Button("Sound", settings, () =>
-            {
-                SoundManager.instance.ChangeSoundManagerStatus();
-                ui.SetSoundImage(SoundManager.instance.IsSoundActive());
-            }).transform;
             ui.soundOnImage = Picture("Sound On", sound);
             ui.soundOffImage = Picture("Sound Off", sound);
             ui.facebookShareBonusObject = Ui("Facebook Share Bonus", settings);
@@ -104,8 +100,7 @@ namespace Host
             ui.chickzCatalog = Panel("Chickz Catalog", "Close Chickz", () => ui.DisableChickzCatalog());
             ui.notificationPermissionPanel = Hidden(Ui("Notification Permission Panel", canvas));
             ui.facebookLoginPanel = Panel("Login Panel", "Close Login", () => ui.SetFacebookLoginPanelActive(false));
-            // No sign-in SDK here: the Facebook button only has its interactable state.
-            ui.facebookButton = Add<Button>(Picture("Facebook", ui.facebookLoginPanel.transform).gameObject);
+            ui.facebookButton = Button("Facebook", ui.facebookLoginPanel.transform, () => FirebaseManager.instance.LoginWithFacebook()).GetComponent<Button>();
             ui.facebookErrorPanel = Panel("Login Error Panel", "Close Error", () => ui.SetFacebookErrorPanelActive(false));
             ui.loadingInputDisabler = Overlay("Loading Input Disabler");
             ui.loadingBar = Hidden(Ui("Loading Bar", canvas));

@@ -1,4 +1,4 @@
-// "Map Scene": the map of two islands of ten level markers and a last part, the camera that the
+// "Map Scene": the map of thirty islands of ten level markers and a last part, the camera that the
 // player drags through the "Map Canvas", clouds, the rolling map character, the bowl catalog and the
 // "Level Select" test buttons. Child order follows LevelMapController, MapDesignerScript and BowlCatalog.
 using System.Collections.Generic;
@@ -11,6 +11,7 @@ namespace Host
     public static partial class Scenes
     {
         public const float LevelSpacing = 4;
+        public const int Islands = 30;
 
         static void MapScene()
         {
@@ -25,11 +26,11 @@ namespace Host
             // The map as the editor (MapDesignerScript) left it: islands of ten markers, then the last part.
             Transform map = Obj("Map").transform;
             List<GameObject> levels = new List<GameObject>(), islands = new List<GameObject>(), locks = new List<GameObject>();
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i <= Islands; i++)
             {
-                Transform part = Obj(i < 2 ? "Island " + (i + 1) : "Last Part", map, 0, i * 10 * LevelSpacing).transform;
+                Transform part = Obj(i < Islands ? "Island " + (i + 1) : "Last Part", map, 0, i * 10 * LevelSpacing).transform;
                 Transform markers = Obj("Levels", part).transform;
-                if (i < 2)
+                if (i < Islands)
                 {
                     islands.Add(part.gameObject);
                     for (int j = 0; j < 10; j++) levels.Add(Marker(i * 10 + j + 1, markers, j % 2 == 0 ? -2 : 2, j * LevelSpacing));
@@ -126,9 +127,11 @@ namespace Host
                 BowlProperties bowl = Add<BowlProperties>(entry);
                 bowl.bowlType = (BowlTypes)System.Enum.Parse(typeof(BowlTypes), "Bowl" + (i + 1));
                 bowl.requiredStars = i * 6;
+                // The unlocked looks (plain, selected) are the bowl's select buttons: hidden while it is locked.
                 Transform look = Ui("Look", entry.transform).transform;
-                foreach (string n in new[] { "Plain", "Selected", "New" }) Picture(n, look).gameObject.SetActive(false);
-                Button("Select " + bowl.bowlType, look, catalog.Select);
+                Button("Select " + bowl.bowlType, look, catalog.Select).SetActive(false);
+                Button("Selected " + bowl.bowlType, look, catalog.Select).SetActive(false);
+                Picture("New", look).gameObject.SetActive(false);
                 Transform progress = Ui("Progress", entry.transform).transform;
                 Picture("Bar", progress).fillAmount = 0;
                 Label("Count", progress);

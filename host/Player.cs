@@ -35,16 +35,21 @@ namespace Host
             Engine.Frame();
         }
 
-        /// <summary>Clicks a button as Unity's OnClick would: it becomes the selected object, then its handler runs.</summary>
+        /// <summary>Clicks a button that a player can see as Unity's OnClick would: it becomes the selected
+        /// object, then its handler runs; what the handler throws is logged as an engine error.</summary>
         public static bool Press(string name)
         {
-            GameObject button = Engine.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy && Scenes.buttons.ContainsKey(o));
+            GameObject button = Engine.objects.FirstOrDefault(o => o.name == name && Visible(o) && Scenes.buttons.ContainsKey(o));
             if (button == null) return false;
             EventSystem.current.currentSelectedGameObject = button;
-            Scenes.buttons[button]();
+            try { Scenes.buttons[button](); }
+            catch (Exception e) { Engine.Report(e); }
             Engine.Frame();
             return true;
         }
+
+        /// <summary>Active, and neither it nor a parent scaled to zero.</summary>
+        static bool Visible(GameObject go) => go.activeInHierarchy && go.transform.lossyScale.x != 0 && go.transform.lossyScale.y != 0;
 
         public static void Key(KeyCode key)
         {

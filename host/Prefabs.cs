@@ -33,6 +33,7 @@ namespace Host
                 Keep("Bowls/Bowl " + b, bowl);
                 GameObject gift = Obj("Bowl" + b);
                 Add<BowlProperties>(gift).bowlType = (BowlTypes)(b - 1);
+                Obj("Price", gift.transform); // the gift egg's copy hides child 0
                 SpriteObject("Bowl", gift.transform);
                 Keep("Gifts/" + gift.name, gift);
             }
@@ -89,9 +90,9 @@ namespace Host
 
             // Levels, laid out downward from the bowl spawn (y 3): pieces every 2 units from y 2 (the
             // bowl rests on each until it is tapped away), the base under the last, the end 5 below it.
-            for (int n = 1; n <= 20; n++)
+            for (int n = 1; n <= 300; n++)
             {
-                int count = n % 5 == 3 ? 6 : 3 - n % 2; // two or three; the timed levels (3, 8, 13, 18) six
+                int count = n % 5 == 3 ? 6 : 3 - n % 2; // two or three; the timed levels (3, 8, 13, ...) six
                 float baseY = 1 - 2 * count;
                 Transform level = Obj("Level " + n).transform, eggs = Obj("Eggs", level).transform;
                 Obj("Egg", eggs, -0.2f, 1);
@@ -105,7 +106,7 @@ namespace Host
                 {
                     WindProperties properties = Add<WindProperties>(Obj("Wind", winds, -1.6f, 0));
                     properties.finalSpeed = 2;
-                    properties.period = n % 8 == 6 ? 3 : 0; // periodic in levels 6 and 14
+                    properties.period = n % 8 == 6 ? 3 : 0; // periodic in levels 6, 14, 22, ...
                 }
                 if (n % 3 == 0) Obj("Pin", pins, 1.4f, -1).transform.localScale = Vector3.one * 0.3f;
                 Obj("Bowl Spawn", level, 0, 3);
@@ -117,7 +118,7 @@ namespace Host
                     marker.transform.localScale = new Vector3(2.4f, 0.4f, 1);
                     Add<PieceID>(marker).id = k % 4;
                 }
-                if (n % 5 == 4) // a bomb and a sting in levels 4, 9, 14, 19
+                if (n % 5 == 4) // a bomb and a sting in levels 4, 9, 14, ...
                 {
                     Transform hazards = Obj("Hazards", level).transform;
                     GameObject bombObject = With<CircleCollider2D>("Bomb", hazards, -1.2f, -1, true);

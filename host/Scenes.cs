@@ -107,6 +107,22 @@ namespace Host
             return go;
         }
 
+        /// <summary>The Music and Sound buttons: each switches its manager, then shows its state through the UI's image setter.</summary>
+        static (Transform, Transform) MusicAndSoundButtons(Transform parent, Action<bool> setMusicImage, Action<bool> setSoundImage)
+        {
+            Transform music = Button("Music", parent, () =>
+            {
+                MusicManager.instance.ChangeMusicManagerStatus();
+                setMusicImage(MusicManager.instance.IsMusicActive());
+            }).transform;
+            Transform sound = Button("Sound", parent, () =>
+            {
+                SoundManager.instance.ChangeSoundManagerStatus();
+                setSoundImage(SoundManager.instance.IsSoundActive());
+            }).transform;
+            return (music, sound);
+        }
+
         /// <summary>A panel that slides between two markers (siblings of the panel); it starts at the start marker.</summary>
         public static GameObject SlidingPanel(string name, Transform parent, Vector3 start, Vector3 final)
         {

@@ -66,12 +66,17 @@ public class GameController : MonoBehaviour
             DifficultyManager.failCount++;
         }
 
-        if (timeOver)
-        {
-            GameSceneUIManager.instance.DisplayTimeOverPanel();
-        } else if (borderLevel)
+        // Until the player has rated, the rate-us panel comes first; closing it opens the game-over
+        // or time-over panel.
+        if (!timeOver && borderLevel)
         {
             GetComponent<TappingGiftController>().SetActive(true);
+        } else if (PlayerPrefs.GetInt(ConstantsPlayerPrefKeys.rateUsCompleted) != 1)
+        {
+            RateUsController.instance.SetRateUsPanelActive(true);
+        } else if (timeOver)
+        {
+            GameSceneUIManager.instance.DisplayTimeOverPanel();
         } else
         {
             GameSceneUIManager.instance.DisplayGameOverPanel();
@@ -81,6 +86,7 @@ public class GameController : MonoBehaviour
     public void NextLevel()
     {
         currentLevel++;
+        LevelMapController.latestPlayedLevel = currentLevel;
         borderLevel = currentLevel % 10 == 0 && !PlayerPrefsController.IsLevelUnlocked(currentLevel + 1);
         LoadingController.instance.LoadSceneAnimation("Game Scene");
     }

@@ -26,7 +26,8 @@ public class InputController : MonoBehaviour
 
     void Update()
     {
-        if (active && Input.GetMouseButtonDown(0))
+        // The pause overlay blocks taps while it takes raycasts.
+        if (active && !GameSceneUIManager.instance.pauseInputDisabler.raycastTarget && Input.GetMouseButtonDown(0))
         {
             Vector2 worldPoint = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             Collider2D hitObject = Physics2D.OverlapPoint(worldPoint, obstacleMask);

@@ -126,9 +126,9 @@ public class LevelMapController : MonoBehaviour
 
         var highestLevel = PlayerPrefsController.GetHighestLevelUnlocked();
 
-        // The top bound sits 5 units above the highest unlocked level. A stored value of 0 gives
-        // index -1 and throws.
-        maxPointOfMap.position = Vector2.up*(levels[highestLevel-1].transform.position.y+5);
+        // The top bound sits 5 units above the highest unlocked level, or the last level once all
+        // are finished. A stored value of 0 gives index -1 and throws.
+        maxPointOfMap.position = Vector2.up*(levels[Math.Min(highestLevel, levels.Count)-1].transform.position.y+5);
         
         StartCoroutine(LoadingController.instance.OpenSceneAnimation());
         LogScreen();

@@ -12,11 +12,14 @@ public class GameSceneTests
     static GameController Game => GameController.instance;
     static GameSceneUIManager Ui => GameSceneUIManager.instance;
 
-    /// <summary>Boots, then opens level n (a 10th is a border level: its next is locked).</summary>
-    static GameObject Level(int n, BowlTypes bowl = BowlTypes.Bowl1, Action before = null)
+    /// <summary>Boots a player who has been on the map and rated the game, then opens level n as the map
+    /// does (a 10th is a border level: its next is locked).</summary>
+    internal static GameObject Level(int n, BowlTypes bowl = BowlTypes.Bowl1, Action before = null)
     {
         Play.Boot();
-        GameController.currentLevel = n;
+        PlayerPrefs.SetInt("version2Reset", 1);
+        PlayerPrefsController.SetRateUsStatus();
+        GameController.currentLevel = LevelMapController.latestPlayedLevel = n;
         GameController.borderLevel = n % 10 == 0;
         LevelGenerator.bowlType = bowl;
         before?.Invoke();
@@ -37,7 +40,7 @@ public class GameSceneTests
     }
 
     /// <summary>Taps the top piece every half second until the bowl lands on the base.</summary>
-    static void PlayToBase()
+    internal static void PlayToBase()
     {
         for (int i = 0; i < 30 && !Game.levelFinished; i++)
         {
@@ -117,6 +120,20 @@ public class GameSceneTests
     }
 
     [Fact]
+    public void NoTapsUnderThePauseOverlay()
+    {
+        Level(1);
+        GameObject piece = Pieces()[0];
+        Assert.True(Player.Press("Pause"));
+        Player.Wait(0.3f);
+        Player.Tap(0, 2);
+        Assert.True(piece.activeSelf);
+        Assert.True(Player.Press("Resume"));
+        Player.Tap(0, 2);
+        Assert.False(piece.activeSelf);
+    }
+
+    [Fact]
     public void J13_AutoHitHand()
     {
         Level(4);
@@ -152,21 +169,29 @@ public class GameSceneTests
     [Fact]
     public void J15_LevelEnd()
     {
-        Level(1);
+        Level(12);
         PlayToBase();
-        Assert.Equal(3, PlayerPrefsController.GetLevelStatus(1));
-        Assert.Equal(2, PlayerPrefsController.GetHighestLevelUnlocked());
+        Assert.Equal(3, PlayerPrefsController.GetLevelStatus(12));
+        Assert.Equal(13, PlayerPrefsController.GetHighestLevelUnlocked());
         Assert.Equal(1, DifficultyManager.winCount);
         Player.Wait(2.5f);
         Assert.Equal(1, PlayerPrefsController.GetGemCount()); // the one gem, added once
         Assert.True(AtTarget(Ui.wrapperGameOver));
-        Assert.Equal("LVL 1", Ui.gameOverLevelText.text);
+        Assert.Equal("LVL 12", Ui.gameOverLevelText.text);
         Assert.Equal("10", Ui.gameOverNumberOfUnitObjectsInBowlText.text);
         Assert.Equal(1, Ui.earnedStars[2].transform.localScale.x, 3);
         Assert.True(Player.Press("Next Level"));
         Player.Wait(1);
-        Assert.Equal(2, GameController.currentLevel);
-        Assert.NotNull(Play.Find("Level 2(Clone)"));
+        Assert.Equal(13, GameController.currentLevel);
+        Assert.NotNull(Play.Find("Level 13(Clone)"));
+
+        // Back on the map, the camera is on the level just played.
+        Assert.True(Player.Press("Pause"));
+        Player.Wait(0.3f);
+        Assert.True(Player.Press("Menu"));
+        Player.Wait(1);
+        Assert.Equal("Map Scene", Engine.sceneName);
+        Assert.Equal(Play.Find("13").transform.position.y, Camera.main.transform.position.y, 3);
         Assert.Empty(Engine.errors);
     }
 
@@ -309,11 +334,13 @@ public class GameSceneTests
     public void J20_GiftEgg()
     {
         TappingGiftController gift = Level(10).GetComponent<TappingGiftController>();
+        Assert.False(Player.Press("Egg")); // not shown yet
         PlayToBase();
         Player.Wait(0.5f);
         Assert.True(gift.eggObject.transform.localScale.x > 0 && !AtTarget(Ui.wrapperGameOver));
         for (int i = 1; i <= 10; i++)
         {
+            Assert.False(Player.Press("Use It"));
             Assert.True(Player.Press("Egg"));
             Assert.Same(gift.sprites[i / 2], gift.eggObject.sprite);
         }
@@ -327,6 +354,24 @@ public class GameSceneTests
         Assert.Equal(ChickTypes.owl, BowlController.chickType);
         Player.Wait(1.2f);
         Assert.True(AtTarget(Ui.wrapperGameOver));
+        Assert.False(Player.Press("Egg"));
+
+        // Border levels 30 and 50 give the list's second and third gifts: a bowl, then gems.
+        Level(30);
+        PlayToBase();
+        Player.Wait(0.5f);
+        for (int i = 0; i < 10; i++) Player.Press("Egg");
+        Assert.Equal(1, PlayerPrefsController.GetBowlStatus("Bowl3"));
+        Transform bowl = Play.Find("Bowl3(Clone)").transform;
+        Player.Wait(1);
+        Assert.True(bowl.localScale.x > 0.6f && bowl.GetChild(1).gameObject.activeInHierarchy);
+        Assert.True(Player.Press("Use It"));
+        Assert.Equal(BowlTypes.Bowl3, LevelGenerator.bowlType);
+        Level(50);
+        PlayToBase();
+        Player.Wait(0.5f);
+        for (int i = 0; i < 10; i++) Player.Press("Egg");
+        Assert.Equal(50, PlayerPrefsController.GetGemCount());
         Assert.Empty(Engine.errors);
     }
 
@@ -346,14 +391,13 @@ public class GameSceneTests
 
         gift = Level(10).GetComponent<TappingGiftController>();
         PlayToBase();
-        GameController.currentLevel = 80; // gift index 3: past the list
+        GameController.currentLevel = 300; // gift index 12: past the list
         for (int i = 0; i < 10; i++) Player.Press("Egg");
         Player.Wait(4);
         Assert.Equal(0, PlayerPrefsController.GetGemCount());
         Assert.Equal(Vector3.zero, gift.giftButtons.localScale);
-        Player.Press("Continue");
-        Player.Wait(1.2f);
-        Assert.True(AtTarget(Ui.wrapperGameOver));
+        Assert.False(Player.Press("Continue"));
+        Assert.False(AtTarget(Ui.wrapperGameOver));
     }
 
     [Fact]
@@ -382,18 +426,33 @@ public class GameSceneTests
     }
 
     [Fact]
-    public void RateUsClosedInGameOpensGameOverOrTimeOverPanel()
+    public void RateUsAtALevelEndUntilRated()
     {
-        Level(1);
-        RateUsController.instance.SetRateUsPanelActive(false);
-        Player.Wait(1.1f);
+        GameObject RateUs() => RateUsController.instance.rateUsPanel;
+        Level(1, before: () => PlayerPrefs.SetInt(ConstantsPlayerPrefKeys.rateUsCompleted, 0));
+        PlayToBase();
+        Player.Wait(0.5f);
+        Assert.Equal(Vector3.zero, RateUs().transform.localPosition);
+        Assert.False(AtTarget(Ui.wrapperGameOver));
+        Assert.True(Player.Press("Star 5"));
+        Assert.True(Player.Press("Rate"));
+        Player.Wait(2.5f);
         Assert.True(AtTarget(Ui.wrapperGameOver));
-        Assert.False(RateUsController.instance.openGameOverPanelOnClose);
+        Assert.Equal(1, PlayerPrefsController.GetGemCount()); // added once
+        Assert.Equal(1, PlayerPrefs.GetInt(ConstantsPlayerPrefKeys.rateUsCompleted));
 
-        Level(1);
-        Game.timeOver = true;
-        RateUsController.instance.SetRateUsPanelActive(false);
-        Player.Wait(1.1f);
+        Assert.True(Player.Press("Next Level")); // rated: the next end goes straight to its panel
+        Player.Wait(1);
+        PlayToBase();
+        Player.Wait(1.2f);
+        Assert.True(AtTarget(Ui.wrapperGameOver));
+        Assert.NotEqual(Vector3.zero, RateUs().transform.localPosition);
+
+        Level(3, before: () => PlayerPrefs.SetInt(ConstantsPlayerPrefKeys.rateUsCompleted, 0));
+        Player.Wait(21);
+        Assert.True(Game.timeOver && !AtTarget(Ui.wrapperTimeOver));
+        Assert.True(Player.Press("Rate"));
+        Player.Wait(1.2f);
         Assert.True(AtTarget(Ui.wrapperTimeOver));
         Assert.False(AtTarget(Ui.wrapperGameOver));
     }

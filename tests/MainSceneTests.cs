@@ -40,6 +40,7 @@ public class MainSceneTests
         Screen.height = 2436;
         Engine.LoadScene("Main Scene");
         Player.Wait(1.2f);
+        Assert.NotEqual(-2, T("Cloud").position.x); // the clouds drift
         Assert.Equal("42", Text("Gem Count"));
         Assert.Equal("7", Text("Level"));
         Assert.False(Play.Find("Login").activeSelf);
@@ -62,17 +63,6 @@ public class MainSceneTests
         }
         Assert.Equal(1, PlayerProfile.instance.GetClickOnStorePage());
 
-        // The sign-in drives the loading and error panels.
-        MainSceneUIManager.instance.DisplayLoadingPanel();
-        Player.Wait(0.5f);
-        Assert.True(Play.Find("Loading Bar").activeSelf && Picture("Loading Input Disabler").raycastTarget);
-        MainSceneUIManager.instance.DisplayLoadingError();
-        Player.Wait(0.5f);
-        Assert.False(Play.Find("Loading Bar").activeSelf);
-        At("Login Error Panel", true);
-        Click("Close Error");
-        At("Login Error Panel", false);
-
         // A later visit, logged out: the new shop copy goes, the kept one still opens.
         PlayerPrefs.SetInt(ConstantsPlayerPrefKeys.playerLogInFacebook, 0);
         Engine.LoadScene("Main Scene");
@@ -82,6 +72,18 @@ public class MainSceneTests
         At("Login Panel", true);
         Click("Close Login");
         At("Login Panel", false);
+
+        // Facebook: the loading bar, then (no sign-in service) the error panel.
+        Click("Login");
+        Click("Facebook");
+        At("Login Panel", false);
+        Assert.True(Play.Find("Loading Bar").activeSelf && Picture("Loading Input Disabler").raycastTarget);
+        Player.Wait(1);
+        Assert.False(Play.Find("Loading Bar").activeSelf || Picture("Loading Input Disabler").raycastTarget);
+        At("Login Error Panel", true);
+        Assert.Equal(0, PlayerPrefsController.GetPlayerLogInStatus());
+        Click("Close Error");
+        At("Login Error Panel", false);
         Click("Shop");
         At("Shop Panel", true);
         Assert.Equal(2, PlayerProfile.instance.GetClickOnStorePage());
@@ -99,6 +101,8 @@ public class MainSceneTests
             SoundManager sound = SoundManager.instance;
             Assert.True(music.main.isPlaying && music.side.isPlaying);
             Assert.False(Picture("Music Off").enabled || Picture("Sound Off").enabled);
+            Assert.False(Player.Press("Music")); // inside the closed settings
+            Click("Settings", 0.6f);
             Click("Music", 0);
             Click("Sound", 0);
             Assert.Equal(0, PlayerPrefs.GetInt("Music", 1));
@@ -128,6 +132,7 @@ public class MainSceneTests
             Assert.Equal("Main Scene", Engine.sceneName);
             Assert.False(MusicManager.instance.IsMusicActive() || MusicManager.instance.main.isPlaying || SoundManager.instance.IsSoundActive());
             Assert.True(Picture("Music Off").enabled && Picture("Sound Off").enabled);
+            Click("Settings", 0.6f);
             Click("Music", 0);
             Assert.True(MusicManager.instance.main.isPlaying && PlayerPrefs.GetInt("Music") == 1 && !Picture("Music Off").enabled);
             Assert.Empty(Engine.errors);
@@ -137,6 +142,19 @@ public class MainSceneTests
             PlayerPrefs.file = null;
             File.Delete(file);
         }
+    }
+
+    [Fact]
+    public void PausePanelSwitchesMusicAndSound()
+    {
+        Play.Open("Game Scene");
+        Click("Pause", 0.3f);
+        Click("Music", 0);
+        Click("Sound", 0);
+        Assert.False(MusicManager.instance.IsMusicActive() || MusicManager.instance.main.isPlaying || SoundManager.instance.IsSoundActive());
+        Assert.True(Picture("Music Off").enabled && Picture("Sound Off").enabled);
+        Click("Sound", 0);
+        Assert.True(SoundManager.instance.IsSoundActive() && !Picture("Sound Off").enabled);
     }
 
     [Fact]

@@ -51,6 +51,18 @@ public class MapSceneTests
         Engine.Frame();
         Assert.Equal(At(12).y, Camera.main.transform.position.y, 3);
         Assert.Empty(Engine.errors);
+
+        // The last level finished: the camera and the top bound stop at the last marker.
+        GameSceneTests.Level(300, before: () => PlayerPrefsController.SetHighestLevelUnlocked(300));
+        GameSceneTests.PlayToBase();
+        GoogleAnalyticsV4.loggedScreens.Clear();
+        LoadingController.instance.LoadSceneAnimation("Map Scene");
+        Player.Wait(1);
+        Assert.Equal(301, PlayerPrefsController.GetHighestLevelUnlocked());
+        Assert.Equal(At(300).y, Camera.main.transform.position.y, 3);
+        Assert.Equal(At(300).y + 5, Play.Find("Map Max").transform.position.y, 3);
+        Assert.Contains("Map Scene", GoogleAnalyticsV4.loggedScreens);
+        Assert.Empty(Engine.errors);
     }
 
     [Fact]
@@ -143,6 +155,7 @@ public class MapSceneTests
         Assert.Equal(1, GameController.currentLevel);
         Assert.Equal(0, Play.Find("Bowl Catalog").transform.localPosition.y, 2);
 
+        Assert.False(Player.Press("Select Bowl4")); // locked: 7 of its 18 stars
         Assert.True(Player.Press("Select Bowl1"));
         Assert.Equal("Bowl1", PlayerPrefsController.GetCurrentlySelectedBowl());
         Assert.Equal(BowlTypes.Bowl1, LevelGenerator.bowlType);
@@ -187,8 +200,8 @@ public class MapSceneTests
         Button(7).GetChild(3).GetComponent<TextMeshPro>().text = "";
         map.gameObject.AddComponent<MapDesignerScript>();
         Engine.Frame();
-        Assert.Equal((20, 2, 3), (map.levels.Count, map.islands.Count, map.partLocks.Count));
-        Assert.Equal(Play.Find("20"), map.levels[19]);
+        Assert.Equal((300, 30, 31), (map.levels.Count, map.islands.Count, map.partLocks.Count));
+        Assert.Equal(Play.Find("300"), map.levels[299]);
         Assert.Equal("7", Button(7).GetChild(3).GetComponent<TextMeshPro>().text);
 
         GameObject[] pieces = new[] { 2, 8, 5 }.Select(id =>

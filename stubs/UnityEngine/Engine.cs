@@ -165,7 +165,7 @@ namespace UnityEngine
             catch (TargetInvocationException e) { Report(e.InnerException); }
         }
 
-        static void Report(Exception e)
+        internal static void Report(Exception e)
         {
             string text = e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace;
             errors.Add(text);

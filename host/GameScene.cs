@@ -168,9 +168,9 @@ namespace Host
             Button("Continue", gift.giftButtons, gift.Continue);
             gift.unlockText = Label("Unlock Text", giftPanel.transform, "Unlocked!");
             gift.unlockText.color = clear;
-            // One gift for each 25 levels below 300.
+            // One gift for each 25 levels up to 300 (border levels 10 … 300 take indices 0 … 12).
             gift.gifts = new List<string> { "chickType-owl", "bowlType-Bowl3", "gem-50", "chickType-penguin", "bowlType-Bowl4", "gem-75",
-                "chickType-raven", "bowlType-Bowl5", "gem-100", "chickType-eagle", "bowlType-Bowl6", "gem-150" };
+                "chickType-raven", "bowlType-Bowl5", "gem-100", "chickType-eagle", "bowlType-Bowl6", "gem-150", "chickType-lovebird" };
             gift.eggObject.sprite = (gift.sprites = Sprites("Egg", 6))[0];
             gift.giftObjects = Enum.GetNames(typeof(ChickTypes)).Concat(Enumerable.Range(2, 5).Select(b => "Bowl" + b))
                 .Select(name => Prefab("Gifts/" + name)).ToList();

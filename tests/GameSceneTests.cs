@@ -372,6 +372,19 @@ public class GameSceneTests
         Player.Wait(0.5f);
         for (int i = 0; i < 10; i++) Player.Press("Egg");
         Assert.Equal(50, PlayerPrefsController.GetGemCount());
+
+        // The last level, 300, gives the list's 13th gift; Continue then opens its game-over panel.
+        Level(300, before: () => PlayerPrefsController.SetHighestLevelUnlocked(300));
+        PlayToBase();
+        Player.Wait(0.5f);
+        for (int i = 0; i < 10; i++) Player.Press("Egg");
+        Assert.Equal(1, PlayerPrefsController.GetCharacterStatus("lovebird"));
+        Player.Wait(1);
+        Assert.True(Player.Press("Continue"));
+        Player.Wait(2);
+        Assert.True(AtTarget(Ui.wrapperGameOver));
+        Assert.Equal("LVL 300", Ui.gameOverLevelText.text);
+        Assert.True(Game.earnedGem > 0 && PlayerPrefsController.GetGemCount() == Game.earnedGem); // the level's gems
         Assert.Empty(Engine.errors);
     }
 
@@ -391,7 +404,7 @@ public class GameSceneTests
 
         gift = Level(10).GetComponent<TappingGiftController>();
         PlayToBase();
-        GameController.currentLevel = 300; // gift index 12: past the list
+        GameController.currentLevel = 325; // gift index 13: past the list
         for (int i = 0; i < 10; i++) Player.Press("Egg");
         Player.Wait(4);
         Assert.Equal(0, PlayerPrefsController.GetGemCount());

@@ -330,6 +330,15 @@ public class GameSceneTests
         Assert.Empty(Engine.errors);
     }
 
+    /// <summary>Plays border level n to its end and taps its gift egg ten times, until it cracks.</summary>
+    static void CrackEgg(int n, Action before = null)
+    {
+        Level(n, before: before);
+        PlayToBase();
+        Player.Wait(0.5f);
+        for (int i = 0; i < 10; i++) Player.Press("Egg");
+    }
+
     [Fact]
     public void J20_GiftEgg()
     {
@@ -357,27 +366,18 @@ public class GameSceneTests
         Assert.False(Player.Press("Egg"));
 
         // Border levels 30 and 50 give the list's second and third gifts: a bowl, then gems.
-        Level(30);
-        PlayToBase();
-        Player.Wait(0.5f);
-        for (int i = 0; i < 10; i++) Player.Press("Egg");
+        CrackEgg(30);
         Assert.Equal(1, PlayerPrefsController.GetBowlStatus("Bowl3"));
         Transform bowl = Play.Find("Bowl3(Clone)").transform;
         Player.Wait(1);
         Assert.True(bowl.localScale.x > 0.6f && bowl.GetChild(1).gameObject.activeInHierarchy);
         Assert.True(Player.Press("Use It"));
         Assert.Equal(BowlTypes.Bowl3, LevelGenerator.bowlType);
-        Level(50);
-        PlayToBase();
-        Player.Wait(0.5f);
-        for (int i = 0; i < 10; i++) Player.Press("Egg");
+        CrackEgg(50);
         Assert.Equal(50, PlayerPrefsController.GetGemCount());
 
         // The last level, 300, gives the list's 13th gift; Continue then opens its game-over panel.
-        Level(300, before: () => PlayerPrefsController.SetHighestLevelUnlocked(300));
-        PlayToBase();
-        Player.Wait(0.5f);
-        for (int i = 0; i < 10; i++) Player.Press("Egg");
+        CrackEgg(300, () => PlayerPrefsController.SetHighestLevelUnlocked(300));
         Assert.Equal(1, PlayerPrefsController.GetCharacterStatus("lovebird"));
         Player.Wait(1);
         Assert.True(Player.Press("Continue"));

@@ -122,11 +122,11 @@ public class MapSceneTests
         Player.Move("Map Canvas", 0, 60);
         Assert.Equal(0, camera.position.y, 3);
 
-        Assert.Equal(5, Camera.main.orthographicSize, 3);
+        Assert.Equal(40, Camera.main.orthographicSize, 3); // 45 units wide at 9:16
         Screen.height = 2400;
         Engine.LoadScene("Map Scene");
         Engine.Frame();
-        Assert.Equal(45f * 2400 / (16 * 1080), Camera.main.orthographicSize, 3);
+        Assert.Equal(50, Camera.main.orthographicSize, 3);
         Assert.Empty(Engine.errors);
     }
 

@@ -25,7 +25,7 @@ public class Gem : MonoBehaviour
     {
         // Turns once every 10 s. The relative -0.5 scale yoyo shrinks the light by half a unit and
         // back each second.
-        starBurst.transform.DORotate(new Vector3(0f, 0f, 360f), 10f, RotateMode.Fast).SetEase(Ease.Linear).SetRelative().SetLoops(-1);
+        starBurst.transform.DORotate(new Vector3(0f, 0f, 360f), 10f, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetRelative().SetLoops(-1);
         starBurst.transform.DOScale((Vector2.one) * -0.5f, 1f).SetEase(Ease.Linear).SetRelative().SetLoops(-1, LoopType.Yoyo);
     }
 
@@ -67,8 +67,10 @@ public class Gem : MonoBehaviour
         starBurst.transform.DOScale(Vector2.zero, 0.25f);
         ParticleTail();
 
+        // The gem's own shrink ends at 1.25 s and then destroys it, so another gem's kill of the
+        // icon's tweens can't keep it alive.
         transform.DOScale(Vector2.one * 0.75f, 0.25f).SetEase(Ease.Linear).SetRelative().OnComplete(
-                        delegate { transform.DOScale(Vector2.zero, 1f); });
+                        delegate { transform.DOScale(Vector2.zero, 1f).OnComplete(delegate { DestroyImmediate(gameObject); }); });
 
 
         var startPoint = transform.localPosition;
@@ -89,10 +91,9 @@ public class Gem : MonoBehaviour
         //Go'yu destroy ediyoruz.
         transform.DOLocalPath(path, 1f, PathType.CatmullRom, PathMode.Full3D, 10).SetEase(Ease.OutCubic).OnComplete(
                     delegate { SetGemCount(); });
-        // Starts at 0.75 s and lasts 0.5 s, so the gem is destroyed at 1.25 s, after the 1 s path
-        // has already updated the counter.
-        gemUI.DOPunchScale(gemUI.localScale * 0.1f, 0.5f, 10, 1f).SetDelay(0.75f).OnComplete(
-                    delegate { DestroyImmediate(gameObject); });
+        // Starts at 0.75 s and lasts 0.5 s, ending with the gem's destruction at 1.25 s, after the
+        // 1 s path has already updated the counter.
+        gemUI.DOPunchScale(gemUI.localScale * 0.1f, 0.5f, 10, 1f).SetDelay(0.75f);
     }
 
     void ParticleTail()

@@ -18,7 +18,7 @@ namespace DG.Tweening
     public enum LoopType { Restart, Yoyo, Incremental }
     public enum PathMode { Full3D }
     public enum PathType { CatmullRom }
-    public enum RotateMode { Fast, WorldAxisAdd }
+    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd }
 
     public static class DOTween
     {
@@ -144,13 +144,17 @@ namespace DG.Tweening
         internal Action<Vector3> set;
         internal Vector3 endValue, start, end;
         internal bool backToStart;                          // shake and punch end where they started
+        internal bool shortest;                             // RotateMode.Fast: each angle turns at most 180°
         internal Func<VectorTweener, float, Vector3> shape; // null: straight from start to end
 
         internal override void Begin()
         {
             start = get();
             end = backToStart ? start : relative ? start + endValue : endValue;
+            if (shortest) end = start + new Vector3(Shortest(end.x - start.x), Shortest(end.y - start.y), Shortest(end.z - start.z));
         }
+
+        static float Shortest(float turn) => turn - 360f * MathF.Round(turn / 360f);
 
         internal override void Apply(int loop, float p)
         {
@@ -196,6 +200,7 @@ namespace DG.Tweening
         {
             var t = DOTween.Make(target, () => target.eulerAngles, v => target.eulerAngles = v, endValue, duration);
             if (mode == RotateMode.WorldAxisAdd) t.relative = true;
+            t.shortest = mode == RotateMode.Fast;
             return t;
         }
 
@@ -203,6 +208,7 @@ namespace DG.Tweening
         {
             var t = DOTween.Make(target, () => target.localEulerAngles, v => target.localEulerAngles = v, endValue, duration);
             if (mode == RotateMode.WorldAxisAdd) t.relative = true;
+            t.shortest = mode == RotateMode.Fast;
             return t;
         }
 

@@ -137,9 +137,8 @@ public class JsonEditor : MonoBehaviour
 
         int highestLevelUnlocked = PlayerPrefsController.GetHighestLevelUnlocked();
         int totalEarnedStarCount = 0;
-        // Expects levelStatus to hold at least highestLevelUnlocked entries; a shorter list throws
-        // out of range.
-        for (int i = 0; i < highestLevelUnlocked; i++)
+        // Levels past the end of levelStatus keep their stored status, so empty data restores too.
+        for (int i = 0; i < Mathf.Min(highestLevelUnlocked, userData.levelStatus.Count); i++)
         {
             
             PlayerPrefsController.SetLevelStatus(i + 1, userData.levelStatus[i]);

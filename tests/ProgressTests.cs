@@ -111,7 +111,7 @@ public class ProgressTests
     }
 
     [Fact]
-    public void CloudSave_StatusEntryWithoutColonThrows_AndShortLevelListThrows()
+    public void CloudSave_StatusEntryWithoutColonThrows_AndEmptyLevelListRestores()
     {
         JsonEditor editor = UnlockWhileLoggedIn();
         StoredUserData data = JsonUtility.FromJson<StoredUserData>(FirebaseManager.instance.cloudCopy);
@@ -119,7 +119,11 @@ public class ProgressTests
         Assert.Throws<IndexOutOfRangeException>(() => editor.ReadFromJSON(JsonUtility.ToJson(data)));
 
         data.chicksStatus.RemoveAt(data.chicksStatus.Count - 1);
-        data.highestLevelUnlocked = 9;
-        Assert.Throws<ArgumentOutOfRangeException>(() => editor.ReadFromJSON(JsonUtility.ToJson(data)));
+        data.highestLevelUnlocked = 0;
+        data.levelStatus.Clear();
+        editor.ReadFromJSON(JsonUtility.ToJson(data));
+        Assert.Equal(1, PlayerPrefsController.GetHighestLevelUnlocked());
+        Assert.Equal(3, PlayerPrefsController.GetLevelStatus(1)); // kept
+        Assert.Equal(0, PlayerPrefsController.GetTotalEarnedStarCount());
     }
 }

@@ -170,7 +170,7 @@ public class TappingGiftController : MonoBehaviour
     void SelectGift()
     {
         // One gift per 25 levels: level 60 gives index 2. Past the end of the list, nothing is
-        // granted or shown.
+        // granted and the game-over panel follows at once.
         int currentLevel = GameController.currentLevel / 25;
 
         if (currentLevel < gifts.Count)
@@ -218,6 +218,10 @@ public class TappingGiftController : MonoBehaviour
 
 
             DisplayGift(gift);
+        }
+        else
+        {
+            Continue();
         }
     }
 

@@ -389,7 +389,7 @@ public class GameSceneTests
     }
 
     [Fact]
-    public void GiftOwnedBecomesGemsOrNothingPastTheList()
+    public void GiftOwnedBecomesGemsOrGameOverPastTheList()
     {
         TappingGiftController gift = Level(10).GetComponent<TappingGiftController>();
         PlayerPrefsController.SetCharacterStatus("owl", 1);
@@ -406,11 +406,11 @@ public class GameSceneTests
         PlayToBase();
         GameController.currentLevel = 325; // gift index 13: past the list
         for (int i = 0; i < 10; i++) Player.Press("Egg");
-        Player.Wait(4);
-        Assert.Equal(0, PlayerPrefsController.GetGemCount());
+        Player.Wait(1);
+        Assert.Equal((int)Game.earnedGem, PlayerPrefsController.GetGemCount()); // the level's gems, no gift
         Assert.Equal(Vector3.zero, gift.giftButtons.localScale);
         Assert.False(Player.Press("Continue"));
-        Assert.False(AtTarget(Ui.wrapperGameOver));
+        Assert.True(AtTarget(Ui.wrapperGameOver));
     }
 
     [Fact]

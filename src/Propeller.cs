@@ -69,9 +69,10 @@ public class Propeller : MonoBehaviour
         }
         else
         {
-            // Eases toward periodFinal, slowing the spin. It approaches the target but never lands
-            // exactly.
+            // Eases toward periodFinal, slowing the spin, and lands on it once within 0.01, since the
+            // lerp alone never reaches it and would leave y scale near -1.
             periodTimer = Mathf.Lerp(periodTimer, periodFinal, Time.deltaTime);
+            if (periodFinal - periodTimer < 0.01f) periodTimer = periodFinal;
             transform.localScale = new Vector3(transform.localScale.x, 1 - periodTimer % 2, transform.localScale.z);
         }
         // Wind width grows every frame whether on or off. The fade-out callback resets it to 0.

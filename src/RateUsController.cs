@@ -52,7 +52,7 @@ public class RateUsController : MonoBehaviour
         {
         }
 
-        Fabric.Answers.Answers.LogCustom("Rate Us Completed", new System.Collections.Generic.Dictionary<string, object> { { "Star Count", rateIndex.ToString() } });
+        Fabric.Answers.Answers.LogCustom("Rate Us Completed", new System.Collections.Generic.Dictionary<string, object> { { "Star Count", (rateIndex + 1).ToString() } });
         PlayerProfile.instance.SetRateUsUsage();
         Debug.Log(PlayerProfile.instance.GetRateUsUsage());
 

@@ -38,6 +38,7 @@ public class RayCastController : MonoBehaviour
             rayCheckCacheVectorForFinger.x = Camera.main.ScreenToWorldPoint(Input.mousePosition).x;
             rayCheckCacheVectorForFinger.y = Camera.main.ScreenToWorldPoint(Input.mousePosition).y;
             Vector2 point = rayCheckCacheVectorForFinger;
+            temp = null;
 
 
             // Zero direction and distance turns the raycast into a point test for the collider

@@ -12,6 +12,8 @@ public class Test: MonoBehaviour
 
     public List<GameObject> levelPrefabs;
     public GameObject defGameObject;
+    // Serialized, so a recompile or entering play mode keeps it and the conversion runs only once.
+    [SerializeField]
     private bool temp;
     private void Change()
     {

@@ -196,7 +196,7 @@ public class MainSceneTests
         Assert.True(Play.Logged("Application.OpenURL: market://details?id=com.torvidex.chickz"));
         Assert.Equal(1, PlayerPrefs.GetInt(ConstantsPlayerPrefKeys.rateUsCompleted));
         Assert.Equal(new[] { "mtoj3d" }, Adjust.trackedEvents);
-        Assert.Contains(Answers.loggedEvents, e => e.name == "Rate Us Completed" && (string)e.attributes["Star Count"] == "4");
+        Assert.Contains(Answers.loggedEvents, e => e.name == "Rate Us Completed" && (string)e.attributes["Star Count"] == "5");
         Assert.Equal(1, PlayerProfile.instance.GetRateUsUsage());
         At("Rate Us Panel", false);
     }

@@ -91,8 +91,8 @@ public class Gem : MonoBehaviour
         //Go'yu destroy ediyoruz.
         transform.DOLocalPath(path, 1f, PathType.CatmullRom, PathMode.Full3D, 10).SetEase(Ease.OutCubic).OnComplete(
                     delegate { SetGemCount(); });
-        // Starts at 0.75 s and lasts 0.5 s, ending with the gem's destruction at 1.25 s, after the
-        // 1 s path has already updated the counter.
+        // Starts at 0.75 s and lasts 0.5 s, ending at 1.25 s as the gem's own shrink destroys it,
+        // after the 1 s path has already updated the counter.
         gemUI.DOPunchScale(gemUI.localScale * 0.1f, 0.5f, 10, 1f).SetDelay(0.75f);
     }
 

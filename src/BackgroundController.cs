@@ -46,14 +46,14 @@ public class BackgroundController : MonoBehaviour
         for(int i = 0; i < allClouds.childCount - 1 && currentPosY > bottomPoint + 8f; i++)
         {
             Transform current = allClouds.GetChild(i);
-            float ratio = Random.Range(1.5f, 3f);
+            float stepY = Random.Range(1.5f, 3f);
             float loc = Random.Range(sizeX / 2, sizeX);
             float second = Random.Range(20, 35);
             if(Random.Range(0, 100) > 50)
             {
                 loc *= -1;
             }
-            current.position = new Vector2(loc, currentPosY - ratio);
+            current.position = new Vector2(loc, currentPosY - stepY);
             // Each cloud drifts to the opposite edge and back forever.
             if(loc > 0)
             {
@@ -63,7 +63,7 @@ public class BackgroundController : MonoBehaviour
             {
                 current.DOMoveX(sizeX, second).SetLoops(-1, LoopType.Yoyo).SetEase(Ease.Linear);
             }
-            currentPosY -= ratio;
+            currentPosY -= stepY;
 
         }
     }

@@ -21,15 +21,15 @@ public class BowlCatalog : MonoBehaviour
     {
         totalEarnedStarCount = PlayerPrefsController.GetTotalEarnedStarCount();
 
-        string gameObject = PlayerPrefsController.GetCurrentlySelectedBowl();
-        Debug.Log(gameObject);
+        string selectedBowlName = PlayerPrefsController.GetCurrentlySelectedBowl();
+        Debug.Log(selectedBowlName);
 
         for (int i = 0; i < objectsInCatalog.Length; i++)
         {
             if (PlayerPrefsController.GetBowlStatus(objectsInCatalog[i].GetComponent<BowlProperties>().bowlType.ToString()) == 1)
             {
                 UnlockBowlForUI(objectsInCatalog[i]);
-                if (gameObject.Equals(objectsInCatalog[i].GetComponent<BowlProperties>().bowlType.ToString()))
+                if (selectedBowlName.Equals(objectsInCatalog[i].GetComponent<BowlProperties>().bowlType.ToString()))
                 {
                     // Relies on UnlockBowlForUI just above having set currentSelectedGameObject
                     // for this same bowl.
@@ -57,7 +57,7 @@ public class BowlCatalog : MonoBehaviour
     {
         bowl.transform.GetChild(1).gameObject.SetActive(true);
         // Progress 
-        float progressRatio = (float)totalEarnedStarCount / (float)(bowl.GetComponent<BowlProperties>().requiredStars);
+        float progressRatio = (float)totalEarnedStarCount / bowl.GetComponent<BowlProperties>().requiredStars;
         bowl.transform.GetChild(1).GetChild(0).GetComponent<Image>().fillAmount = progressRatio;
         // Earned/Required Star Count Text
         bowl.transform.GetChild(1).GetChild(1).GetComponent<Text>().text = totalEarnedStarCount + "/" + bowl.GetComponent<BowlProperties>().requiredStars;
@@ -118,8 +118,8 @@ public class BowlCatalog : MonoBehaviour
         {
             currentSelectedGameObject = EventSystem.current.currentSelectedGameObject.transform.parent.transform.parent.gameObject;
 
-            string currentSelectedCharacter = currentSelectedGameObject.GetComponent<BowlProperties>().bowlType.ToString();
-            PlayerPrefsController.SetCurrentlySelectedBowl(currentSelectedCharacter);
+            string currentSelectedBowl = currentSelectedGameObject.GetComponent<BowlProperties>().bowlType.ToString();
+            PlayerPrefsController.SetCurrentlySelectedBowl(currentSelectedBowl);
             LevelGenerator.bowlType = currentSelectedGameObject.GetComponent<BowlProperties>().bowlType;
             Debug.Log(PlayerPrefsController.GetCurrentlySelectedBowl());
 

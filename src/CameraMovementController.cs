@@ -12,21 +12,21 @@ public class CameraMovementController : MonoBehaviour
     private Vector3 cachedPos;
     private Vector3 cachedPosLeftCloud;
     private Vector3 cachedPosRightCloud;
-    private Vector3 latePos;
+    private Vector3 lastCanvasPos;
 
     public bool followingPlayer;
 
 
     void Start()
     {
-        latePos = canvasObject.transform.position;
+        lastCanvasPos = canvasObject.transform.position;
     }
 
     void Update()
     {
         if (!followingPlayer)
         {
-            Vector3 delta = canvasObject.transform.position - latePos;
+            Vector3 delta = canvasObject.transform.position - lastCanvasPos;
 
             // Damps the motion, so the camera moves two thirds as far as the canvas was dragged.
             delta /= 1.5f;
@@ -38,7 +38,7 @@ public class CameraMovementController : MonoBehaviour
 
             Camera.main.transform.position = cachedPos;
 
-            latePos = canvasObject.transform.position;
+            lastCanvasPos = canvasObject.transform.position;
         }
         else
         {
@@ -54,7 +54,7 @@ public class CameraMovementController : MonoBehaviour
         // Resets the reference when dragging resumes so the accumulated offset does not cause a
         // jump.
         if (!status)
-            latePos = canvasObject.transform.position;
+            lastCanvasPos = canvasObject.transform.position;
 
         followingPlayer = status;
     }

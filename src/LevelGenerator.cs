@@ -44,8 +44,8 @@ public class LevelGenerator : MonoBehaviour {
 
         // Resource names put a space after the first four characters, so Bowl3 loads "Bowls/Bowl
         // 3".
-        string bowlTypeFirst = bowlType.ToString().Insert(4, " ");
-        bowl = Instantiate(Resources.Load("Bowls/" + bowlTypeFirst)) as GameObject;
+        string bowlName = bowlType.ToString().Insert(4, " ");
+        bowl = Instantiate(Resources.Load("Bowls/" + bowlName)) as GameObject;
         bowl.transform.SetParent(bowlParent.transform);
         SetLevelBackground();
     }
@@ -155,46 +155,45 @@ public class LevelGenerator : MonoBehaviour {
         // marker's transform.
         for (int i = 0; i < subLevelPart.transform.GetChild(1).GetChild(0).GetChild(0).childCount; i++)
         {
-            GameObject tempWall = subLevelPart.transform.GetChild(1).GetChild(0).GetChild(0).GetChild(i).gameObject;
+            GameObject wallMarker = subLevelPart.transform.GetChild(1).GetChild(0).GetChild(0).GetChild(i).gameObject;
 
             GameObject piece = LevelPieceGenerator.instance.GetWall();
-            piece.transform.position = tempWall.transform.position;
-            piece.transform.eulerAngles = tempWall.transform.eulerAngles;
-            piece.transform.localScale = tempWall.transform.localScale;
+            piece.transform.position = wallMarker.transform.position;
+            piece.transform.eulerAngles = wallMarker.transform.eulerAngles;
+            piece.transform.localScale = wallMarker.transform.localScale;
         }
         for (int i = 0; i < subLevelPart.transform.GetChild(1).GetChild(0).GetChild(1).childCount; i++)
         {
-            GameObject tempWind = subLevelPart.transform.GetChild(1).GetChild(0).GetChild(1).GetChild(i).gameObject;
+            GameObject windMarker = subLevelPart.transform.GetChild(1).GetChild(0).GetChild(1).GetChild(i).gameObject;
 
             GameObject piece = LevelPieceGenerator.instance.GetWindGenerator();
-            piece.gameObject.GetComponent<WindEffector>().isManuel = tempWind.GetComponent<WindProperties>().isManuel;
-            piece.gameObject.GetComponent<WindEffector>().isActive = tempWind.GetComponent<WindProperties>().isActive;
-            piece.gameObject.GetComponent<WindEffector>().finalSpeed = tempWind.GetComponent<WindProperties>().finalSpeed;          
-            piece.gameObject.GetComponent<WindEffector>().period = tempWind.GetComponent<WindProperties>().period;
+            piece.gameObject.GetComponent<WindEffector>().isManuel = windMarker.GetComponent<WindProperties>().isManuel;
+            piece.gameObject.GetComponent<WindEffector>().isActive = windMarker.GetComponent<WindProperties>().isActive;
+            piece.gameObject.GetComponent<WindEffector>().finalSpeed = windMarker.GetComponent<WindProperties>().finalSpeed;          
+            piece.gameObject.GetComponent<WindEffector>().period = windMarker.GetComponent<WindProperties>().period;
             // Mirrored wind generators, with negative x scale, are shifted 0.11 left; others are
             // shifted 0.01 right.
-            if (tempWind.transform.localScale.x < 0)
+            if (windMarker.transform.localScale.x < 0)
             {
-                piece.transform.position = new Vector3(tempWind.transform.position.x - 0.11f, tempWind.transform.position.y, tempWind.transform.position.z);
+                piece.transform.position = new Vector3(windMarker.transform.position.x - 0.11f, windMarker.transform.position.y, windMarker.transform.position.z);
             }
             else
             {
-                piece.transform.position = new Vector3(tempWind.transform.position.x + 0.01f, tempWind.transform.position.y, tempWind.transform.position.z);
+                piece.transform.position = new Vector3(windMarker.transform.position.x + 0.01f, windMarker.transform.position.y, windMarker.transform.position.z);
             }
-            piece.transform.eulerAngles = tempWind.transform.eulerAngles;
-            piece.transform.localScale = tempWind.transform.localScale;
+            piece.transform.eulerAngles = windMarker.transform.eulerAngles;
+            piece.transform.localScale = windMarker.transform.localScale;
         }
         for (int i = 0; i < subLevelPart.transform.GetChild(1).GetChild(0).GetChild(2).childCount; i++)
         {
-            GameObject temp = subLevelPart.transform.GetChild(1).GetChild(0).GetChild(2).GetChild(i).gameObject;
+            GameObject pinMarker = subLevelPart.transform.GetChild(1).GetChild(0).GetChild(2).GetChild(i).gameObject;
             GameObject piece = LevelPieceGenerator.instance.GetPin();
-            piece.transform.position = temp.transform.position;
-            piece.transform.eulerAngles = temp.transform.eulerAngles;
-            piece.transform.localScale = temp.transform.localScale;
+            piece.transform.position = pinMarker.transform.position;
+            piece.transform.eulerAngles = pinMarker.transform.eulerAngles;
+            piece.transform.localScale = pinMarker.transform.localScale;
         }
 
-        Vector2 newLevelEndPosition = (Vector2)subLevelPart.transform.GetChild(1).position;
-        UpdateLevelEndTransform(newLevelEndPosition);
+        UpdateLevelEndTransform(subLevelPart.transform.GetChild(1).position);
 
         Camera.main.gameObject.transform.GetChild(0).gameObject.SetActive(true);
     }

@@ -58,8 +58,8 @@ public class LevelMapController : MonoBehaviour
         for (var i = 0; i < levels.Count; i++)
         {
             var levelIndex = i + 1;
-            var isLevelUnlcoked = PlayerPrefsController.IsLevelUnlocked(levelIndex);
-            if (isLevelUnlcoked)
+            var isLevelUnlocked = PlayerPrefsController.IsLevelUnlocked(levelIndex);
+            if (isLevelUnlocked)
             {
                 var starCount = PlayerPrefsController.GetLevelStatus(levelIndex);
                 // Stored values outside 0..3 are clamped and written back, so bad saves are
@@ -95,8 +95,8 @@ public class LevelMapController : MonoBehaviour
     void Start()
     {
        
-        var totalLevel = PlayerPrefsController.GetTotalEarnedStarCount();
-        totalStarText.text = totalLevel.ToString();
+        var totalEarnedStar = PlayerPrefsController.GetTotalEarnedStarCount();
+        totalStarText.text = totalEarnedStar.ToString();
 
         if (latestPlayedLevel == -1)
         {

@@ -53,20 +53,20 @@ public class LevelTester : MonoBehaviour
 
         for (int i = 0; i < subLevelPart.transform.GetChild(1).GetChild(0).GetChild(1).childCount; i++)
         {
-            GameObject sublevelWall = subLevelPart.transform.GetChild(1).GetChild(0).GetChild(1).GetChild(i).gameObject;
-            GameObject wall = LevelPieceGenerator.instance.GetWindGenerator();
-            wall.transform.position = sublevelWall.transform.position;
-            wall.transform.eulerAngles = sublevelWall.transform.eulerAngles;
-            wall.transform.localScale = sublevelWall.transform.localScale;
+            GameObject sublevelWind = subLevelPart.transform.GetChild(1).GetChild(0).GetChild(1).GetChild(i).gameObject;
+            GameObject wind = LevelPieceGenerator.instance.GetWindGenerator();
+            wind.transform.position = sublevelWind.transform.position;
+            wind.transform.eulerAngles = sublevelWind.transform.eulerAngles;
+            wind.transform.localScale = sublevelWind.transform.localScale;
         }
 
         for (int i = 0; i < subLevelPart.transform.GetChild(1).GetChild(0).GetChild(2).childCount; i++)
         {
-            GameObject sublevelWall = subLevelPart.transform.GetChild(1).GetChild(0).GetChild(2).GetChild(i).gameObject;
-            GameObject wall = LevelPieceGenerator.instance.GetPin();
-            wall.transform.position = sublevelWall.transform.position;
-            wall.transform.eulerAngles = sublevelWall.transform.eulerAngles;
-            wall.transform.localScale = sublevelWall.transform.localScale;
+            GameObject sublevelPin = subLevelPart.transform.GetChild(1).GetChild(0).GetChild(2).GetChild(i).gameObject;
+            GameObject pin = LevelPieceGenerator.instance.GetPin();
+            pin.transform.position = sublevelPin.transform.position;
+            pin.transform.eulerAngles = sublevelPin.transform.eulerAngles;
+            pin.transform.localScale = sublevelPin.transform.localScale;
         }
     }
 
@@ -77,7 +77,6 @@ public class LevelTester : MonoBehaviour
     {
         // The prefab name includes a space, as in "Level 3"; a missing prefab makes Instantiate
         // throw.
-        GameObject level = Instantiate(Resources.Load("LevelDesignElements/StaticLevels/Level " + staticLevelIndex)) as GameObject;
-        return level;
+        return Instantiate(Resources.Load("LevelDesignElements/StaticLevels/Level " + staticLevelIndex)) as GameObject;
     }
 }

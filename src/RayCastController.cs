@@ -6,7 +6,7 @@ public class RayCastController : MonoBehaviour
     public static bool disableInput = false;
 
     GameObject currentObject;
-    GameObject temp;
+    GameObject pressedLevel;
     public void Awake() { disableInput = false; }
 
 
@@ -37,16 +37,15 @@ public class RayCastController : MonoBehaviour
         {
             rayCheckCacheVectorForFinger.x = Camera.main.ScreenToWorldPoint(Input.mousePosition).x;
             rayCheckCacheVectorForFinger.y = Camera.main.ScreenToWorldPoint(Input.mousePosition).y;
-            Vector2 point = rayCheckCacheVectorForFinger;
-            temp = null;
+            pressedLevel = null;
 
 
             // Zero direction and distance turns the raycast into a point test for the collider
             // under the cursor.
-            RaycastHit2D hit = Physics2D.Raycast(point, Vector2.zero, 0f);
+            RaycastHit2D hit = Physics2D.Raycast(rayCheckCacheVectorForFinger, Vector2.zero, 0f);
             if (hit.collider != null && hit.collider.gameObject.tag.Equals("Level"))
             {
-                temp = hit.collider.gameObject;
+                pressedLevel = hit.collider.gameObject;
 
             }
 
@@ -58,13 +57,12 @@ public class RayCastController : MonoBehaviour
         {
             rayCheckCacheVectorForFinger.x = Camera.main.ScreenToWorldPoint(Input.mousePosition).x;
             rayCheckCacheVectorForFinger.y = Camera.main.ScreenToWorldPoint(Input.mousePosition).y;
-            Vector2 point = rayCheckCacheVectorForFinger;
 
 
-            RaycastHit2D hit = Physics2D.Raycast(point, Vector2.zero, 0f);
+            RaycastHit2D hit = Physics2D.Raycast(rayCheckCacheVectorForFinger, Vector2.zero, 0f);
             if (hit.collider != null)
             {
-                if (hit.collider.gameObject.Equals(temp))
+                if (hit.collider.gameObject.Equals(pressedLevel))
                 {
                     disableInput = true;
                     // The level number is read from the grandparent's name, which must parse as an

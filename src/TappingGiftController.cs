@@ -171,11 +171,11 @@ public class TappingGiftController : MonoBehaviour
     {
         // One gift per 25 levels: level 60 gives index 2. Past the end of the list, nothing is
         // granted and the game-over panel follows at once.
-        int currentLevel = GameController.currentLevel / 25;
+        int giftIndex = GameController.currentLevel / 25;
 
-        if (currentLevel < gifts.Count)
+        if (giftIndex < gifts.Count)
         {
-            gift = gifts[currentLevel];
+            gift = gifts[giftIndex];
 
             // Gift strings are "kind-value", for example "gem-25"; value is a prefab name or a gem
             // amount.

@@ -243,7 +243,7 @@ public class GameSceneUIManager : MonoBehaviour
 
         // Rewards are saved immediately, not after the animation. Each call adds the gems again,
         // so this must run once per level end.
-        PlayerPrefsController.IncreaseGemCount((uint)GameController.instance.earnedGem);
+        PlayerPrefsController.IncreaseGemCount(GameController.instance.earnedGem);
         PlayerPrefsController.SetCurrentLevel((uint)(GameController.currentLevel + 1));
     }
 

@@ -60,8 +60,7 @@ public class JsonEditor : MonoBehaviour
         WriteCurrentChickToJSON();
         WriteChicksStatusToJSON();
 
-        string userDataString = JsonUtility.ToJson(userData);
-        return (userDataString);
+        return JsonUtility.ToJson(userData);
     }
 
     /// <summary>

@@ -18,8 +18,7 @@ public class MusicManager : MonoBehaviour
             instance = this;
             DontDestroyOnLoad(gameObject);
             // Defaults to 1, so music is on at first launch.
-            int temp = PlayerPrefs.GetInt("Music", 1);
-            if (temp == 1)
+            if (PlayerPrefs.GetInt("Music", 1) == 1)
             {
                 isMusicActive = true;
                 main.Play();

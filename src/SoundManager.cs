@@ -20,8 +20,7 @@ public class SoundManager : MonoBehaviour
 			DontDestroyOnLoad(gameObject);
 
 			// The "Sound" pref defaults to 1, so sound is on until the player turns it off.
-			int sounding = PlayerPrefs.GetInt("Sound", 1);
-			if (sounding == 1)
+			if (PlayerPrefs.GetInt("Sound", 1) == 1)
                 isSoundActive = true;
             else
                 isSoundActive = false;

@@ -43,7 +43,7 @@ public class Test: MonoBehaviour
                 }else if (current.name.Contains("Winds"))
                 {
                     // Each pass moves child 0 under winds, so the next child is always at index 0.
-                    for (int t = current.transform.childCount, e = 0; e < t; e++)
+                    for (int windCount = current.transform.childCount, k = 0; k < windCount; k++)
                     {
                         DestroyAllChilds(current.transform.GetChild(0));
                         current.transform.GetChild(0).gameObject.name = "Wind";
@@ -102,9 +102,9 @@ public class Test: MonoBehaviour
                 // Takes the text after the first underscore. For example, "x_12" gives id 12 and
                 // name "piece.12". With no underscore, IndexOf is -1 and the whole name is used. A
                 // non-numeric result makes int.Parse throw.
-                string subStr = current.GetComponent<SpriteRenderer>().sprite.name;
-                int vecPos = subStr.IndexOf("_");
-                string result = subStr.Substring(vecPos + 1, subStr.Length - (vecPos + 1));
+                string spriteName = current.GetComponent<SpriteRenderer>().sprite.name;
+                int underscoreIndex = spriteName.IndexOf("_");
+                string result = spriteName.Substring(underscoreIndex + 1, spriteName.Length - (underscoreIndex + 1));
                 current.GetComponent<PieceID>().id = int.Parse(result);
                 current.name = "piece." + result;
                 DestroyImmediate(current.GetComponent<SpriteRenderer>());
@@ -118,10 +118,9 @@ public class Test: MonoBehaviour
     /// </summary>
     private void DestroyAllChilds(Transform parent)
     {
-        for(int i = parent.childCount, j = 0; j < i; j++)
+        for(int count = parent.childCount, j = 0; j < count; j++)
         {
-            GameObject current = parent.GetChild(0).gameObject;
-            DestroyImmediate(current);
+            DestroyImmediate(parent.GetChild(0).gameObject);
         }
     }
     private void Update()

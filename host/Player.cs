@@ -76,7 +76,8 @@ namespace Host
 
         static string PlayerPrefsText()
         {
-            var keys = new[] { "gemCount", "highestLevel", "totalStarEarned", "currentlySelectedBowl", "currentlySelectedCharacter", "Music", "Sound" };
+            var keys = new[] { ConstantsPlayerPrefKeys.gemCount, ConstantsPlayerPrefKeys.highestLevel, ConstantsPlayerPrefKeys.totalStarEarned,
+                ConstantsPlayerPrefKeys.currentlySelectedBowl, ConstantsPlayerPrefKeys.currentlySelectedCharacter, "Music", "Sound" };
             return string.Join(", ", keys.Where(PlayerPrefs.HasKey).Select(k => k + "=" +
                 (PlayerPrefs.GetString(k, null) ?? PlayerPrefs.GetInt(k).ToString())));
         }

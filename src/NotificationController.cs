@@ -23,11 +23,11 @@ public class NotificationController : MonoBehaviour
         CancelIOSNotification(message);
         // The Set*DayNotification methods read the shared message field, so each call must come
         // right after its message is assigned.
-        message = LeanLocalization.GetTranslationText("comeBackAfter1Day");
+        message = LeanLocalization.GetTranslationText(ConstantsNotificationMessages.comeBackAfter1Day);
         Debug.Log(message);
         SetFirstDayNotification(System.DateTime.Now.AddDays(1));
 
-        message = LeanLocalization.GetTranslationText("comeBackAfter2Days");
+        message = LeanLocalization.GetTranslationText(ConstantsNotificationMessages.comeBackAfter2Days);
         // (300 - highest level)² plus 0 to 99. For example, level 290 gives 100 + 0..99, a value
         // from 100 to 199.
         int score = (int)Mathf.Pow((300 - PlayerPrefsController.GetHighestLevelUnlocked()), 2) + UnityEngine.Random.Range(0, 100);
@@ -36,14 +36,13 @@ public class NotificationController : MonoBehaviour
         Debug.Log(message);
         SetSecondDayNotification(System.DateTime.Now.AddDays(2));
 
-        message = LeanLocalization.GetTranslationText("comeBackAfter3Days");
+        message = LeanLocalization.GetTranslationText(ConstantsNotificationMessages.comeBackAfter3Days);
         Debug.Log(message);
         SetThirdDayNotification(System.DateTime.Now.AddDays(3));
     }
 
-    public void SetAndroidNotification(int id, string messageTemp, string title, System.TimeSpan timeSpan)
+    public void SetAndroidNotification(int id, string message, string title, System.TimeSpan timeSpan)
     {
-        string message = messageTemp;
         var notificationParams = new Assets.SimpleAndroidNotifications.NotificationParams
         {
             Id = id,
@@ -66,9 +65,8 @@ public class NotificationController : MonoBehaviour
         Assets.SimpleAndroidNotifications.NotificationManager.Cancel(id);
     }
 
-    public void SetIOSNotification(string messageTemp, System.DateTime notificationTime)
+    public void SetIOSNotification(string message, System.DateTime notificationTime)
     {
-        string message = messageTemp;
     }
 
     public void CancelIOSNotification(string message)
@@ -81,20 +79,20 @@ public class NotificationController : MonoBehaviour
     /// </summary>
     public void SetFirstDayNotification(System.DateTime notificationTime)
     {
-        CancelAndroidNotification(1);
+        CancelAndroidNotification(ConstantsNotificationIDs.comeBackAfter1Day);
         // The delay is a fixed one day, counted from when the reminder is scheduled.
-        SetAndroidNotification(1, message, "Chickz", System.TimeSpan.FromDays(1));
+        SetAndroidNotification(ConstantsNotificationIDs.comeBackAfter1Day, message, ConstantsNotificationMessages.notificationTitle, System.TimeSpan.FromDays(1));
     }
 
     public void SetSecondDayNotification(System.DateTime notificationTime)
     {
-        CancelAndroidNotification(2);
-        SetAndroidNotification(2, message, "Chickz", System.TimeSpan.FromDays(2));
+        CancelAndroidNotification(ConstantsNotificationIDs.comeBackAfter2Days);
+        SetAndroidNotification(ConstantsNotificationIDs.comeBackAfter2Days, message, ConstantsNotificationMessages.notificationTitle, System.TimeSpan.FromDays(2));
     }
 
     public void SetThirdDayNotification(System.DateTime notificationTime)
     {
-        CancelAndroidNotification(3);
-        SetAndroidNotification(3, message, "Chickz", System.TimeSpan.FromDays(3));
+        CancelAndroidNotification(ConstantsNotificationIDs.comeBackAfter3Days);
+        SetAndroidNotification(ConstantsNotificationIDs.comeBackAfter3Days, message, ConstantsNotificationMessages.notificationTitle, System.TimeSpan.FromDays(3));
     }
 }
